@@ -123,10 +123,15 @@ namespace CefSharp.WinForms
         {
             base.OnHandleCreated(e);
 
-            if (this.historyIndex < 0 && !this.IsLoading)
+            // As with Chromium, the first load begins once the browser is created, after the
+            // caller's constructor has run, unless a load has come first.
+            this.BeginInvoke((Action)(() =>
             {
-                this.Load(this.Address);
-            }
+                if (this.historyIndex < 0 && !this.IsLoading)
+                {
+                    this.Load(this.Address);
+                }
+            }));
         }
 
         public void Load(string url)
