@@ -251,7 +251,7 @@ namespace CarteleriaDigitalTool.Tests
         [Fact]
         public void InactivityHidesAndTheNextTouchReopensAtTheHomePage()
         {
-            Settings(settings => settings.BrowserInactivitySeconds = 1);
+            Settings(settings => settings.BrowserInactivitySeconds = 2);
             var main = new FormMain();
             Run(main, async () =>
             {
@@ -282,7 +282,7 @@ namespace CarteleriaDigitalTool.Tests
                 view.KeyPress += (sender, e) => reached = true;
                 view.Focus();
 
-                Xdotool("type x");
+                Xdotool($"windowfocus {browser.Handle} type x");
                 Assert.True(await Until(() => Get<Button>(main, "btnChangeStatus").Text == "START"));
                 Assert.False(browser.Showing);
                 Assert.Equal(FormWindowState.Minimized, browser.WindowState);

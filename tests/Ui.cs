@@ -105,7 +105,7 @@ namespace CarteleriaDigitalTool.Tests
 
         public static void Xdotool(string arguments)
         {
-            Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false }).WaitForExit();
+            Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false }).WaitForExit(10000);
         }
 
         /// <summary>
@@ -118,8 +118,8 @@ namespace CarteleriaDigitalTool.Tests
         }
 
         /// <summary>
-        /// From now on, a file dialog gets the path typed and a message box is closed; the
-        /// message boxes' captions are returned.
+        /// From now on, a file dialog gets the path as its file name and is opened, and a message
+        /// box is closed; the message boxes' captions are returned.
         /// </summary>
         public static List<string> AnswerModals(string path = null)
         {
@@ -138,9 +138,10 @@ namespace CarteleriaDigitalTool.Tests
                     }
                     else
                     {
-                        var point = form.PointToScreen(new Point(form.Width / 2, form.Height / 2));
-                        Xdotool($"mousemove {point.X} {point.Y} type {path}");
-                        Xdotool("key Return");
+                        // Opened after this tick, so a message box that the dialog shows is answered too.
+                        Controls(form).OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                        var open = Controls(form).OfType<Button>().First(button => button.Text == "Open");
+                        form.BeginInvoke((Action)open.PerformClick);
                     }
                 }
             };
@@ -155,6 +156,11 @@ namespace CarteleriaDigitalTool.Tests
         public static async Task Loaded(FormBrowser browser)
         {
             if (!await Until(() => !Get<FormLoader>(browser, "formLoader").Visible && !Get<CefSharp.WinForms.ChromiumWebBrowser>(browser, "browser").IsLoading)) throw new TimeoutException("No page");
+        }
+
+        private static IEnumerable<Control> Controls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Controls(child)));
         }
 
         public static string[] Lines(string name)
