@@ -1,7 +1,8 @@
 // Stand-in for the CefSharp.WinForms package (Chromium, a renderer), off Windows only. It fetches a
 // page (http, https or file) off the UI thread and shows its title and its links; a clicked link
 // loads, one with target="_blank" goes to LifeSpanHandler.OnBeforePopup as Chromium's popups do.
-// Scripts, styles and images are not run or drawn.
+// Scripts, styles and images are not run or drawn. As Chromium does, it raises LoadingStateChanged
+// in order on a thread of its own, not on the UI thread.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -105,6 +106,7 @@ namespace CefSharp.WinForms
         private readonly List<string> history = new List<string>();
         private int historyIndex = -1;
         private int loadNumber;
+        private Task events = Task.CompletedTask;
 
         public ChromiumWebBrowser(string address)
         {
@@ -162,7 +164,7 @@ namespace CefSharp.WinForms
 
             this.Address = url;
             this.IsLoading = true;
-            this.LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(this.historyIndex > 0, true));
+            this.raiseLoadingStateChanged(true);
 
             Task.Run(() => fetch(url)).ContinueWith(fetched =>
             {
@@ -228,7 +230,13 @@ namespace CefSharp.WinForms
             }
 
             this.IsLoading = false;
-            this.LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(this.historyIndex > 0, false));
+            this.raiseLoadingStateChanged(false);
+        }
+
+        private void raiseLoadingStateChanged(bool isLoading)
+        {
+            var args = new LoadingStateChangedEventArgs(this.historyIndex > 0, isLoading);
+            this.events = this.events.ContinueWith(previous => this.LoadingStateChanged?.Invoke(this, args));
         }
 
         private void followLink(string url, bool popup)

@@ -41,7 +41,8 @@ static void end(Display *display)
     XSetErrorHandler(previous_handler);
 }
 
-/* dwTime is on Environment.TickCount's clock: CLOCK_MONOTONIC in milliseconds under Mono. */
+/* dwTime is on Environment.TickCount's clock: CLOCK_MONOTONIC_COARSE in milliseconds under Mono, so
+   that it is never ahead of a later TickCount. */
 int GetLastInputInfo(LASTINPUTINFO *info)
 {
     Display *display = begin();
@@ -52,7 +53,7 @@ int GetLastInputInfo(LASTINPUTINFO *info)
     if (ok)
     {
         struct timespec now;
-        clock_gettime(CLOCK_MONOTONIC, &now);
+        clock_gettime(CLOCK_MONOTONIC_COARSE, &now);
         uint64_t milliseconds = (uint64_t)now.tv_sec * 1000 + now.tv_nsec / 1000000;
         info->dwTime = (uint32_t)(milliseconds - saver->idle);
     }
