@@ -46,6 +46,7 @@ namespace CarteleriaDigitalTool
         {
             this.InitializeComponent();
 
+            this.Url = url;
             this.browser = new ChromiumWebBrowser(url);
             // Page script cannot close this window.
             this.browser.BrowserSettings.JavascriptCloseWindows = CefState.Disabled;
@@ -68,10 +69,24 @@ namespace CarteleriaDigitalTool
 
         /// <summary>
         /// Shows the loader and hides both buttons while a page loads, then reverses that when
-        /// loading ends.
+        /// loading ends. The browser raises this on its own thread, so it is handed to the UI
+        /// thread first.
         /// </summary>
         private void Browser_LoadingStateChanged(object sender, LoadingStateChangedEventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                try
+                {
+                    this.BeginInvoke((Action)(() => this.Browser_LoadingStateChanged(sender, e)));
+                }
+                catch
+                {
+                }
+
+                return;
+            }
+
             if (!e.IsLoading)
             {
                 try
@@ -248,6 +263,7 @@ namespace CarteleriaDigitalTool
                 // because the image reads from it for its whole life.
                 byte[] data = File.ReadAllBytes(filename);
                 var image = Image.FromStream(new MemoryStream(data));
+                this.btnBack.BackgroundImage?.Dispose();
                 this.btnBack.BackgroundImage = image;
             }
         }
@@ -308,6 +324,7 @@ namespace CarteleriaDigitalTool
             {
                 byte[] data = File.ReadAllBytes(filename);
                 var image = Image.FromStream(new MemoryStream(data));
+                this.btnHome.BackgroundImage?.Dispose();
                 this.btnHome.BackgroundImage = image;
             }
         }
@@ -317,7 +334,9 @@ namespace CarteleriaDigitalTool
             if (File.Exists(filename))
             {
                 byte[] data = File.ReadAllBytes(filename);
-                this.loaderImage = Image.FromStream(new MemoryStream(data));
+                var image = Image.FromStream(new MemoryStream(data));
+                this.loaderImage?.Dispose();
+                this.loaderImage = image;
             }
 
             // Uses the same size codes as FormLoader.SetSize.
@@ -407,7 +426,12 @@ namespace CarteleriaDigitalTool
 
             try
             {
-                this.formLoader.Show();
+                // Only a load shows the loader: a page already at Url raises no end of loading
+                // that would hide it.
+                if (this.browser.IsLoading)
+                {
+                    this.formLoader.Show();
+                }
             }
             catch
             {

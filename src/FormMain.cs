@@ -522,7 +522,7 @@ namespace CarteleriaDigitalTool
         this.ToolSettings.FtpFilename = this.txtFtpFilename.Text.Trim();
         this.ToolSettings.FtpUploadMinutes = (int)this.txtFtpUploadMinutes.Value;
 
-        this.ToolSettings.FtpFilename = this.txtFtpFilename.Text;
+        this.ToolSettings.FtpFilename = this.txtFtpFilename.Text.Trim();
 
         this.ToolSettings.BackButtonLocation = this.cmbBackButtonLocation.SelectedIndex;
         this.ToolSettings.BackButtonSize = this.cmbBackButtonSize.SelectedIndex;

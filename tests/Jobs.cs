@@ -225,6 +225,8 @@ namespace CarteleriaDigitalTool.Tests
                 var view = Get<ChromiumWebBrowser>(browser, "browser");
                 var back = Get<Button>(browser, "btnBack");
                 var home = Get<Button>(browser, "btnHome");
+                var offUiThread = false;
+                browser.OnNavigated += url => offUiThread |= browser.InvokeRequired;
                 Assert.False(back.Visible);
                 Assert.False(home.Visible);
 
@@ -245,6 +247,7 @@ namespace CarteleriaDigitalTool.Tests
                 home.PerformClick();
                 Assert.True(await Until(() => Lines(FormMain.BROWSER_HISTORY_PATH).Last().EndsWith(Home)));
                 Assert.False(home.Visible);
+                Assert.False(offUiThread);
             });
         }
 
@@ -266,6 +269,14 @@ namespace CarteleriaDigitalTool.Tests
                 Click(main, new Point(10, main.ClientSize.Height - 10));
                 Assert.True(await Until(() => browser.Showing && view.Address == Home));
                 Assert.Equal(3, Lines(FormMain.BROWSER_ACTIVATION_PATH).Length);
+
+                // Reopened at the home page, where no load comes: no loader stays over the page.
+                await Loaded(browser);
+                Assert.True(await Until(() => !browser.Showing));
+                Click(main, new Point(10, main.ClientSize.Height - 10));
+                Assert.True(await Until(() => browser.Showing));
+                await Task.Delay(1000);
+                Assert.False(Get<FormLoader>(browser, "formLoader").Visible);
             });
         }
 

@@ -151,7 +151,7 @@ namespace CarteleriaDigitalTool.Tests
         }
 
         /// <summary>
-        /// The loader shows from Show until the page is in.
+        /// The loader shows while the page loads.
         /// </summary>
         public static async Task Loaded(FormBrowser browser)
         {
