@@ -315,9 +315,10 @@ namespace CarteleriaDigitalTool.Tests
 
                     Call(main, "TimerUtilities_Tick", null, EventArgs.Empty);
 
-                    Assert.True(await Until(() => File.Exists(Path.Combine(ftp.Folder, "kiosk_historial.txt"))));
+                    // The history is sent last, and its file shows on the server before its bytes do.
+                    var history = Path.Combine(ftp.Folder, "kiosk_historial.txt");
+                    Assert.True(await Until(() => File.Exists(history) && File.ReadAllText(history) == File.ReadAllText(Path.Combine(AppDir, FormMain.BROWSER_HISTORY_PATH))));
                     Assert.Equal(File.ReadAllText(Path.Combine(AppDir, FormMain.BROWSER_ACTIVATION_PATH)), File.ReadAllText(Path.Combine(ftp.Folder, "kiosk_usuarios.txt")));
-                    Assert.Equal(File.ReadAllText(Path.Combine(AppDir, FormMain.BROWSER_HISTORY_PATH)), File.ReadAllText(Path.Combine(ftp.Folder, "kiosk_historial.txt")));
                 });
             }
         }
