@@ -101,8 +101,8 @@ namespace CarteleriaDigitalTool
 
                 try
                 {
-                    Win32.SendThreadExecutionState(Win32.EXECUTION_STATE.ES_DISPLAY_REQUIRED);
-                    Win32.SendThreadExecutionState(Win32.EXECUTION_STATE.ES_DISPLAY_REQUIRED | Win32.EXECUTION_STATE.ES_SYSTEM_REQUIRED);
+                    Win32.SetThreadExecutionState(Win32.EXECUTION_STATE.ES_DISPLAY_REQUIRED);
+                    Win32.SetThreadExecutionState(Win32.EXECUTION_STATE.ES_DISPLAY_REQUIRED | Win32.EXECUTION_STATE.ES_SYSTEM_REQUIRED);
                 }
                 catch
                 {
@@ -137,8 +137,8 @@ namespace CarteleriaDigitalTool
             {
                 try
                 {
-                    Win32.SendThreadExecutionState(Win32.EXECUTION_STATE.ES_DISPLAY_REQUIRED);
-                    Win32.SendThreadExecutionState(Win32.EXECUTION_STATE.ES_DISPLAY_REQUIRED | Win32.EXECUTION_STATE.ES_SYSTEM_REQUIRED);
+                    Win32.SetThreadExecutionState(Win32.EXECUTION_STATE.ES_DISPLAY_REQUIRED);
+                    Win32.SetThreadExecutionState(Win32.EXECUTION_STATE.ES_DISPLAY_REQUIRED | Win32.EXECUTION_STATE.ES_SYSTEM_REQUIRED);
                 }
                 catch
                 {
@@ -189,8 +189,8 @@ namespace CarteleriaDigitalTool
 
             try
             {
-                Win32.SendThreadExecutionState(Win32.EXECUTION_STATE.ES_DISPLAY_REQUIRED);
-                Win32.SendThreadExecutionState(Win32.EXECUTION_STATE.ES_DISPLAY_REQUIRED | Win32.EXECUTION_STATE.ES_SYSTEM_REQUIRED);
+                Win32.SetThreadExecutionState(Win32.EXECUTION_STATE.ES_DISPLAY_REQUIRED);
+                Win32.SetThreadExecutionState(Win32.EXECUTION_STATE.ES_DISPLAY_REQUIRED | Win32.EXECUTION_STATE.ES_SYSTEM_REQUIRED);
             }
             catch
             {
@@ -372,7 +372,7 @@ namespace CarteleriaDigitalTool
                         return;
                     }
 
-                    if ((UInt32)Win32.GetIdleTime() > this.InactivityMiliseconds)
+                    if (Win32.GetIdleTime() > this.InactivityMiliseconds)
                     {
                         // The timer stops first so later ticks cannot raise OnHide twice.
                         this.timer.Stop();

@@ -16,7 +16,7 @@ using static CarteleriaDigitalTool.Tests.Ui;
 namespace CarteleriaDigitalTool.Tests
 {
     /// <summary>
-    /// One test a job of JOBS.md, run as a user runs it: the program's own windows, real clicks
+    /// One test a job of the program, run as a user runs it: the program's own windows, real clicks
     /// and keys, pages as files, a local FTP server.
     /// </summary>
     [Collection("Windows")]
@@ -330,11 +330,11 @@ namespace CarteleriaDigitalTool.Tests
             var main = new FormMain();
             Run(main, async () =>
             {
-                Win32.SendThreadExecutionState(0);
+                Win32.SetThreadExecutionState(0);
 
                 await Open(main);
 
-                Assert.Equal(Win32.EXECUTION_STATE.ES_DISPLAY_REQUIRED | Win32.EXECUTION_STATE.ES_SYSTEM_REQUIRED, Win32.SendThreadExecutionState(0));
+                Assert.Equal(Win32.EXECUTION_STATE.ES_DISPLAY_REQUIRED | Win32.EXECUTION_STATE.ES_SYSTEM_REQUIRED, Win32.SetThreadExecutionState(0));
             });
         }
 
